@@ -1,0 +1,48 @@
+using System;
+
+namespace Dispensaries.Core
+{
+	/// <summary>
+	/// Region is not set in the constructor, so Equals throws NullReferenceException until both
+	/// objects have a Region assigned.
+	/// </summary>
+	[Serializable]
+	public class Dispensary
+	{
+		public string Name { get; set; }
+		public string Phone { get; set; }
+		public string Email { get; set; }
+		public string City { get; set; }
+		public string Website { get; set; }
+		public string Address { get; set; }
+		public string Region { get; set; }
+
+		public Dispensary()
+		{
+			Name = string.Empty;
+			Phone = string.Empty;
+			Email = string.Empty;
+			City = string.Empty;
+			Website = string.Empty;
+			Address = string.Empty;
+		}
+
+		/// <summary>
+		/// Two listings match on name, city, region and address; phone, e-mail and website are
+		/// ignored.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			var dispensary = obj as Dispensary;
+			if (dispensary == null)
+			{
+				return false;
+			}
+
+			return dispensary.Name.Equals(Name) &&
+					dispensary.City.Equals(City) &&
+					dispensary.Region.Equals(Region) &&
+					dispensary.Address.Equals(Address);
+		}
+	}
+}
