@@ -240,9 +240,10 @@ namespace Dispensaries
         {
             try
             {
-                // Only the single-place scraper is stopped here; a bulk run is not.
+                // Stops both scrapers, since either a single-place or a bulk run may be in progress.
                 mUpdateTimer.Dispose();
                 mDataScraper.Stop();
+                mBulkDataScraper.Stop();
 
                 mMainView.SetFetchingState(FetchingState.Complete);
             }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Configuration;
 using System.Collections.Generic;
 
 namespace Dispensaries.Core
@@ -87,7 +88,7 @@ namespace Dispensaries.Core
 			if (city != null)
 			{
 				// Spaces become '+' so city names with several words form one query value.
-				string url = string.Format("https://weedmaps.com/search?q={0}&page=&for=", city.Replace(' ', '+'));
+				string url = string.Format("{0}/search?q={1}&page=&for=", ConfigurationManager.AppSettings["SiteUrl"], city.Replace(' ', '+'));
 				mDataScraper.Start(url);
 			}
 			else

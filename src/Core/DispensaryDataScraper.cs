@@ -82,8 +82,8 @@ namespace Dispensaries.Core
 
 
         /// <summary>
-        /// Region with a comma: the text after the first comma becomes the city, e.g. "Denver,
-        /// Colorado" gives "Colorado". Region without one: words starting with "Dispensaries" are
+        /// Region with a comma: the text before the first comma becomes the city, e.g. "Denver,
+        /// Colorado" gives "Denver". Region without one: words starting with "Dispensaries" are
         /// dropped from the second word on. Throws if a Region is null.
         /// </summary>
         private void ProcessCityNames()
@@ -96,7 +96,7 @@ namespace Dispensaries.Core
                 if (d.Region.Contains(","))
                 {
                     var tmp = d.Region.Split(',');
-                    city = tmp[1].Trim();
+                    city = tmp[0].Trim();
                 }
                 else
                 {

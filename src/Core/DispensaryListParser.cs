@@ -59,7 +59,11 @@ namespace Dispensaries.Core
                 }
             }
 
-            DispensaryInfos.AddRange(infos);
+            // Up to five workers parse pages at once, so the shared list is updated under a lock.
+            lock (DispensaryInfos)
+            {
+                DispensaryInfos.AddRange(infos);
+            }
         }
 
         public void Clear()

@@ -91,10 +91,14 @@ namespace Dispensaries.Core
 
             }
 
-            Dispensaries.Add(disp);
+            // Up to five workers parse listings at once, so the shared list is updated under a lock.
+            lock (Dispensaries)
+            {
+                Dispensaries.Add(disp);
 
-            // Counts the results collected, which PercentCompleted uses as its numerator.
-            ItemsParsed = Dispensaries.Count;
+                // Counts the results collected, which PercentCompleted uses as its numerator.
+                ItemsParsed = Dispensaries.Count;
+            }
 
         }
 

@@ -1,4 +1,5 @@
 using HtmlAgilityPack;
+using System.Configuration;
 
 namespace Dispensaries.Core
 {
@@ -7,7 +8,7 @@ namespace Dispensaries.Core
     /// </summary>
     class DispensaryTarget : IScrapeTarget
     {
-        const string BASE_URL = "https://weedmaps.com";
+        static readonly string BASE_URL = ConfigurationManager.AppSettings["SiteUrl"];
 
         public string Url
         {
