@@ -16,7 +16,6 @@ namespace Dispensaries.Tests
         public readonly AutoResetEvent DispensariesSet = new AutoResetEvent(false);
         public List<Dispensary> Dispensaries = new List<Dispensary>();
         public List<string> Locations;
-        public int DispensariesSetCount;
 
         public void SetFetchingState(FetchingState fetchingState, int percentComplete = 0)
         {
@@ -37,7 +36,6 @@ namespace Dispensaries.Tests
         public void SetDispensaries(List<Dispensary> dispensaries)
         {
             Dispensaries = new List<Dispensary>(dispensaries);
-            Interlocked.Increment(ref DispensariesSetCount);
             DispensariesSet.Set();
         }
 
