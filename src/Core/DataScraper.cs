@@ -130,8 +130,15 @@ namespace Dispensaries.Core
 		/// </summary>
 		private void WorkerOnWorkCompleted(object sender, EventArgs e)
 		{
+			bool completed = false;
 			lock (mUrlQueue)
 			{
+				// A completion that was already on its way when Stop ran neither restarts the worker
+				// nor completes the run.
+				if (State == DataScraperState.Idle)
+				{
+					return;
+				}
 				var worker = (Worker)sender;
 
 				if (mUrlQueue.Count > 0)
@@ -145,15 +152,19 @@ namespace Dispensaries.Core
 
 					mWorkers.Remove(worker);
 				}
+
+				// Decided under the lock, so only the last worker to finish completes the run.
+				if (mWorkers.Count == 0)
+				{
+					State = DataScraperState.Idle;
+					completed = true;
+				}
 			}
 
-			// Checked outside the lock, so two workers finishing together can both see zero and
-			// raise ScrappingComplete twice.
-			if (mWorkers.Count == 0)
+			if (completed)
 			{
 				mLogger.Debug("Completed");
 
-				State = DataScraperState.Idle;
 				OnScrappingComplete();
 			}
 		}
