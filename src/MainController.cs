@@ -231,6 +231,8 @@ namespace Dispensaries
             }
             catch (Exception exception)
             {
+                mUpdateTimer.Dispose();
+                mMainView.SetFetchingState(FetchingState.Complete);
                 LogAndShowException(exception);
             }   
         }
@@ -255,11 +257,12 @@ namespace Dispensaries
 
         public void Export(string filename)
         {
+            XLWorkbook workbook = null;
             try
             {
                 // Exports whichever list the current view mode shows, so the file matches what is
                 // on screen.
-                var workbook = new XLWorkbook();
+                workbook = new XLWorkbook();
                 var worksheet = workbook.Worksheets.Add("Data");
 
                 worksheet.Cell("A1").Value = "#";
@@ -311,6 +314,13 @@ namespace Dispensaries
             catch (Exception exception)
             {
                 LogAndShowException(exception);
+            }
+            finally
+            {
+                if (workbook != null)
+                {
+                    workbook.Dispose();
+                }
             }
         }
 
@@ -425,6 +435,8 @@ namespace Dispensaries
             }
             catch (Exception exception)
             {
+                mUpdateTimer.Dispose();
+                mMainView.SetFetchingState(FetchingState.Complete);
                 LogAndShowException(exception);
             }
            

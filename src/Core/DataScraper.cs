@@ -100,8 +100,8 @@ namespace Dispensaries.Core
 		}
 
 		/// <summary>
-		/// The first worker error ends the whole run: every worker is detached and ErrorOccured is
-		/// raised once, with later errors ignored because State is already Idle.
+		/// The first worker error ends the whole run: every worker is detached and stopped, and
+		/// ErrorOccured is raised once, with later errors ignored because State is already Idle.
 		/// </summary>
 		private void WorkerOnErrorOccured(object sender, ErrorEventArgs errorEventArgs)
 		{
@@ -115,6 +115,8 @@ namespace Dispensaries.Core
 				{
 					worker.WorkCompleted -= WorkerOnWorkCompleted;
 					worker.ErrorOccured -= WorkerOnErrorOccured;
+
+					worker.Stop();
 				}
 
 				mWorkers.Clear();
@@ -274,8 +276,8 @@ namespace Dispensaries.Core
 							exception = e;
 							// A "not found" response ends the target as completed instead of
 							// failing the run.
-							if (e is WebException &&
-								e.Message.ToLower().Contains("not found"))
+							var response = e is WebException ? ((WebException)e).Response as HttpWebResponse : null;
+							if (response != null && response.StatusCode == HttpStatusCode.NotFound)
 							{
 								exception = null;
 								break;

@@ -3,8 +3,7 @@ using System;
 namespace Dispensaries.Core
 {
 	/// <summary>
-	/// Region is not set in the constructor, so Equals throws NullReferenceException until both
-	/// objects have a Region assigned.
+	/// Every text field starts empty, so two new objects can be compared with Equals.
 	/// </summary>
 	[Serializable]
 	public class Dispensary
@@ -25,6 +24,7 @@ namespace Dispensaries.Core
 			City = string.Empty;
 			Website = string.Empty;
 			Address = string.Empty;
+			Region = string.Empty;
 		}
 
 		/// <summary>

@@ -120,6 +120,38 @@ namespace Dispensaries.Tests
             Assert.Equal(Names("Denver", 1, 2, 3, 4).Concat(Names("Fort Collins", 1, 2)), ShownNames());
         }
 
+        /// <summary>
+        /// Holds each of five workers in ProcessData until all five are there, so they finish their last targets
+        /// together.
+        /// </summary>
+        private class TogetherParser : IDataParser
+        {
+            private readonly Barrier mBarrier = new Barrier(5);
+
+            public void ProcessData(Stream dataContentStream, IScrapeTarget target)
+            {
+                mBarrier.SignalAndWait();
+            }
+        }
+
+        [Fact]
+        public void WorkersFinishingTogetherCompleteTheRunOnce()
+        {
+            const int RUNS = 300;
+            int completions = 0;
+            var targets = Enumerable.Repeat<IScrapeTarget>(new SimpleTarget(new Uri(mSite.DataFile).AbsoluteUri), 5).ToList();
+            for (int run = 0; run < RUNS; run++)
+            {
+                var scraper = new DataScraper(new TogetherParser(), 5);
+                scraper.ScrappingComplete += (sender, e) => Interlocked.Increment(ref completions);
+                scraper.StartAsync(targets);
+                Assert.True(SpinWait.SpinUntil(() => completions > run, TIMEOUT));
+            }
+
+            Thread.Sleep(200);
+            Assert.Equal(RUNS, completions);
+        }
+
         [Fact]
         public void StopDuringABulkFetchReturnsToCompleteAndNothingArrivesAfterwards()
         {
