@@ -79,7 +79,7 @@ namespace Dispensaries
                 // Disposed first so progress updates stop before the view is switched to complete.
                 mUpdateTimer.Dispose();
                 List<Dispensary> dispensaries = mDataScraper.Dispensaries;
-                CheckAndAddDespensaries(dispensaries);
+                CheckAndAddDispensaries(dispensaries);
 
             }
             catch (Exception exception)
@@ -94,7 +94,7 @@ namespace Dispensaries
             {
                 mUpdateTimer.Dispose();
                 List<Dispensary> dispensaries = mBulkDataScraper.Dispensaries;
-                CheckAndAddDespensaries(dispensaries);
+                CheckAndAddDispensaries(dispensaries);
             }
             catch (Exception exception)
             {
@@ -126,7 +126,7 @@ namespace Dispensaries
         /// Replaces the new-items list on every run, so new-only shows just the latest fetch, while
         /// today and all-time accumulate.
         /// </summary>
-        private void CheckAndAddDespensaries(List<Dispensary> dispensaries)
+        private void CheckAndAddDispensaries(List<Dispensary> dispensaries)
         {
             //Clear new items
             mNewItems = new List<Dispensary>();

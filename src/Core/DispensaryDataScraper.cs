@@ -21,7 +21,7 @@ namespace Dispensaries.Core
         public event EventHandler<ErrorEventArgs> ErrorOccured;
 
         private DataScraper mListScraper;
-        private DataScraper mDespensaryScraper;
+        private DataScraper mDispensaryScraper;
         private DispensaryListParser mDispensaryListParser;
         private DispensaryParser mDispensaryParser;
         private int mRangeIndex;
@@ -58,9 +58,9 @@ namespace Dispensaries.Core
             mListScraper.ScrappingComplete += ListScraperScrappingComplete;
             mListScraper.ErrorOccured += ListScraperErrorOccured;
             mDispensaryParser = new DispensaryParser();
-            mDespensaryScraper = new DataScraper(mDispensaryParser, SCRAPING_STREAMS);
-            mDespensaryScraper.ScrappingComplete += mDispensaryScraper_ScrappingComplete;
-            mDespensaryScraper.ErrorOccured += ListScraperErrorOccured;
+            mDispensaryScraper = new DataScraper(mDispensaryParser, SCRAPING_STREAMS);
+            mDispensaryScraper.ScrappingComplete += mDispensaryScraper_ScrappingComplete;
+            mDispensaryScraper.ErrorOccured += ListScraperErrorOccured;
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace Dispensaries.Core
             else
             {
                 var targets = GetTargets();
-                mDespensaryScraper.StartAsync(targets);
+                mDispensaryScraper.StartAsync(targets);
 
 
             }
@@ -227,7 +227,7 @@ namespace Dispensaries.Core
         public void Stop()
         {
             mListScraper.Stop();
-            mDespensaryScraper.Stop();
+            mDispensaryScraper.Stop();
         }
 
         private void OnErrorOccured(Exception exception)
