@@ -19,16 +19,13 @@ namespace Dispensaries.Core
 		{
 			get
 			{
-				var result = 0;
-				var completedLocations = 0;
+				int completedLocations;
 				lock (mLocationsQueue)
 				{
 					completedLocations = mLocationsToLoad - mLocationsQueue.Count;
 				}
-				var singleLocationValue = (double)1 / mLocationsToLoad;
-				result = (int)(((completedLocations - 1) * singleLocationValue + mDataScraper.PercentCompleted / 100.0 * singleLocationValue) * 100);
-
-				return result;
+				var singleLocationValue = 1.0 / mLocationsToLoad;
+				return (int)(((completedLocations - 1) * singleLocationValue + mDataScraper.PercentCompleted / 100.0 * singleLocationValue) * 100);
 			}
 		}
 

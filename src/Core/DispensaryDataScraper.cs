@@ -69,9 +69,7 @@ namespace Dispensaries.Core
         /// </summary>
         private void mDispensaryScraper_ScrappingComplete(object sender, EventArgs e)
         {
-            var res = mDispensaryParser.Dispensaries;
-
-            Dispensaries = res;
+            Dispensaries = mDispensaryParser.Dispensaries;
             
             mDispensaryParser.Clear();
 
@@ -91,20 +89,17 @@ namespace Dispensaries.Core
             string city;
             foreach (Dispensary d in Dispensaries)
             {
-                city = string.Empty;
-
                 if (d.Region.Contains(","))
                 {
-                    var tmp = d.Region.Split(',');
-                    city = tmp[0].Trim();
+                    city = d.Region.Split(',')[0].Trim();
                 }
                 else
                 {
-                    var tmp = d.Region.Split(' ');
-                    city = tmp[0];
-                    for (int i = 1; i < tmp.Length; i++ )
+                    var words = d.Region.Split(' ');
+                    city = words[0];
+                    for (int i = 1; i < words.Length; i++ )
                     {
-                        var word = tmp[i];
+                        var word = words[i];
 
                         if (!word.StartsWith("Dispensaries"))
                         {
@@ -152,11 +147,9 @@ namespace Dispensaries.Core
         {
             var res = new List<IScrapeTarget>();
 
-            DispensaryTarget target;
             foreach (DispensaryInfo info in mDispensaryInfos)
             {
-                target = new DispensaryTarget(info);
-                res.Add(target);
+                res.Add(new DispensaryTarget(info));
             }
 
             return res;
@@ -194,11 +187,11 @@ namespace Dispensaries.Core
         {
             List<IScrapeTarget> targets = new List<IScrapeTarget>();
 
-            string[] tmp = url.Split('&');
-            string original = tmp[0];
-            for (int i = 1; i < tmp.Length; i++)
+            string[] parts = url.Split('&');
+            string original = parts[0];
+            for (int i = 1; i < parts.Length; i++)
             {
-                var text = tmp[i];
+                var text = parts[i];
                 if (!text.StartsWith("page"))
                 {
                     original += "&" + text;
